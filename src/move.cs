@@ -44,7 +44,7 @@ public class move : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		dist = Vector3.Distance(transform.position,police.transform.position); //checks distance
+		gamePlay.dist = dist = Vector3.Distance(transform.position,police.transform.position); //checks distance
 					
 				// Between 15 and 30 units neither branch runs, so the last animation keeps
 				// playing.
