@@ -24,9 +24,8 @@ public class click : MonoBehaviour {
 	
 	public void Play_ButtonClickSound()
 	{
-		// A click while a clip is already playing is dropped, including while the looping default
-		// plays.
-		if(!audio.isPlaying)
+		// A click while the click itself plays is dropped; over the looping default it plays.
+		if(!audio.isPlaying || audio.clip==defaultClip)
 		{
 			audio.clip=sound_touch;
 			audio.volume=1;

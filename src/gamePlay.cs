@@ -419,7 +419,8 @@ public class gamePlay : MonoBehaviour {
             //text will change to Timecount
             time.text = (Timecount).ToString();
         }
-        else
+        // Time out fails only while arrests are owed: after the last (count 0 with a score) success is on its way.
+        else if (count != 0 || LvlScoreCount == 0)
         {
             //text will stay 0
             time.text = "0";

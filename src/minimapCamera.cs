@@ -60,10 +60,8 @@ public class minimapCamera : MonoBehaviour {
 			
 			GUIUtility.RotateAroundPivot(angleTank,pivotPoint);
 				
-				// The 25 pixel icon is offset by only 7.5, so it is not centred on the pivot it
-				// rotates around.
-				GUI.DrawTexture(new Rect( Screen.width  * (minimap.rect.x + meTransform.x * minimap.rect.width)-7.5f,
-                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) -7.5f,
+				GUI.DrawTexture(new Rect( Screen.width  * (minimap.rect.x + meTransform.x * minimap.rect.width)-12.5f,
+                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) -12.5f,
                             25,25), meArrow);
 				
 				// Restoring the saved matrix keeps each rotation from affecting the later arrows.
@@ -83,8 +81,8 @@ public class minimapCamera : MonoBehaviour {
 			
 						GUIUtility.RotateAroundPivot (angleTank, pivotPoint);
 				
-						GUI.DrawTexture (new Rect (Screen.width * (minimap.rect.x + meTransform.x * minimap.rect.width) - 7.5f,
-                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) - 7.5f,
+						GUI.DrawTexture (new Rect (Screen.width * (minimap.rect.x + meTransform.x * minimap.rect.width) - 12.5f,
+                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) - 12.5f,
                             25, 25), meArrow);
 			
 						GUI.matrix = matrixBefore;
@@ -103,8 +101,8 @@ public class minimapCamera : MonoBehaviour {
 			GUIUtility.RotateAroundPivot(angleUpDownArrow,pivotPoint1);
 				
 		
-		GUI.DrawTexture(new Rect( Screen.width * (minimap.rect.x + enemyPos.x * minimap.rect.width)-7.5f ,
-                             	Screen.height * (1 - (minimap.rect.y + enemyPos.y * minimap.rect.height))-7.5f,
+		GUI.DrawTexture(new Rect( Screen.width * (minimap.rect.x + enemyPos.x * minimap.rect.width)-12.5f ,
+                             	Screen.height * (1 - (minimap.rect.y + enemyPos.y * minimap.rect.height))-12.5f,
                             25,25), enemyArrow);
 		
 		GUI.matrix= matrixBefore2;

@@ -209,13 +209,13 @@ public class LevelTests : Play
 		var (texture, rect, matrix) = GUI.draws[0];
 		Assert.Equal("player arrow", texture.name);
 		// The police at 0,0 under the camera over 150,50 with size 200: viewport 0.125, 0.375.
-		Assert.Equal(800 * (0.7 + 0.125 * 0.3) - 7.5, rect.x, 2);
-		Assert.Equal(480 * (1 - (0.7 + 0.375 * 0.3)) - 7.5, rect.y, 2);
+		Assert.Equal(800 * (0.7 + 0.125 * 0.3) - 12.5, rect.x, 2);
+		Assert.Equal(480 * (1 - (0.7 + 0.375 * 0.3)) - 12.5, rect.y, 2);
 		Assert.Equal(90, matrix.angle);
 		Assert.Equal("enemy arrow", GUI.draws[1].texture.name);
 		Assert.Equal(-180, GUI.draws[1].matrix.angle);
 		Do("changebus");
-		Assert.Equal(800 * (0.7 + 0.1375 * 0.3) - 7.5, GUI.draws[0].rect.x, 2);
+		Assert.Equal(800 * (0.7 + 0.1375 * 0.3) - 12.5, GUI.draws[0].rect.x, 2);
 		Do("key M");
 		Assert.Empty(GUI.draws);
 	}

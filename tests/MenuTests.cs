@@ -91,7 +91,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void AClickPlaysOnceThenTheLoopingClipComesBackAndDropsLaterClicks()
+	public void AClickPlaysOnceThenTheLoopingClipComesBackAndLaterClicksPlayOverIt()
 	{
 		var source = Find("ClickSound").GetComponent<AudioSource>();
 		Do("Play_ButtonClickSound");
@@ -101,7 +101,7 @@ public class MenuTests : Play
 		Assert.Equal("menu music", source.clip.name);
 		Assert.True(source.loop && source.isPlaying);
 		Do("Play_ButtonClickSound");
-		Assert.Equal("menu music", source.clip.name);
+		Assert.Equal("click", source.clip.name);
 	}
 
 	[Fact]
