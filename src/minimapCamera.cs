@@ -48,20 +48,20 @@ public class minimapCamera : MonoBehaviour {
         
 			
 			if (!policeactiveTrig) {
-            Vector3 meTransform =  GetComponent<Camera>().WorldToViewportPoint(me.transform.position);
-			float angleTank = me.transform.eulerAngles.y;
+            Vector3 mePos =  GetComponent<Camera>().WorldToViewportPoint(me.transform.position);
+			float angle = me.transform.eulerAngles.y;
             // draw
 			Vector2 pivotPoint;
-			pivotPoint.x = Screen.width * (minimap.rect.x + meTransform.x * minimap.rect.width);
+			pivotPoint.x = Screen.width * (minimap.rect.x + mePos.x * minimap.rect.width);
 			// GUI y grows downward while viewport y grows upward, hence 1 minus. With a rect at y
 			// 0.7, height 0.3 and a point at viewport y 0.5, the pivot is at 0.15 of screen
 			// height.
-			pivotPoint.y = Screen.height * (1 -     (minimap.rect.y + meTransform.y * minimap.rect.height));
+			pivotPoint.y = Screen.height * (1 -     (minimap.rect.y + mePos.y * minimap.rect.height));
 			
-			GUIUtility.RotateAroundPivot(angleTank,pivotPoint);
+			GUIUtility.RotateAroundPivot(angle,pivotPoint);
 				
-				GUI.DrawTexture(new Rect( Screen.width  * (minimap.rect.x + meTransform.x * minimap.rect.width)-12.5f,
-                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) -12.5f,
+				GUI.DrawTexture(new Rect( Screen.width  * (minimap.rect.x + mePos.x * minimap.rect.width)-12.5f,
+                            Screen.height * (1 - (minimap.rect.y + mePos.y * minimap.rect.height)) -12.5f,
                             25,25), meArrow);
 				
 				// Restoring the saved matrix keeps each rotation from affecting the later arrows.
@@ -71,18 +71,17 @@ public class minimapCamera : MonoBehaviour {
 		
 		if (policeactiveTrig) {
 					
-						Vector3 meTransform = GetComponent<Camera> ().WorldToViewportPoint (me1.transform.position);
-						float angleTank = me1.transform.eulerAngles.y;
-						Matrix4x4 matrixBefore1 = GUI.matrix;
+						Vector3 mePos = GetComponent<Camera> ().WorldToViewportPoint (me1.transform.position);
+						float angle = me1.transform.eulerAngles.y;
 						// draw
 						Vector2 pivotPoint;
-						pivotPoint.x = Screen.width * (minimap.rect.x + meTransform.x * minimap.rect.width);
-						pivotPoint.y = Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height));
+						pivotPoint.x = Screen.width * (minimap.rect.x + mePos.x * minimap.rect.width);
+						pivotPoint.y = Screen.height * (1 - (minimap.rect.y + mePos.y * minimap.rect.height));
 			
-						GUIUtility.RotateAroundPivot (angleTank, pivotPoint);
+						GUIUtility.RotateAroundPivot (angle, pivotPoint);
 				
-						GUI.DrawTexture (new Rect (Screen.width * (minimap.rect.x + meTransform.x * minimap.rect.width) - 12.5f,
-                            Screen.height * (1 - (minimap.rect.y + meTransform.y * minimap.rect.height)) - 12.5f,
+						GUI.DrawTexture (new Rect (Screen.width * (minimap.rect.x + mePos.x * minimap.rect.width) - 12.5f,
+                            Screen.height * (1 - (minimap.rect.y + mePos.y * minimap.rect.height)) - 12.5f,
                             25, 25), meArrow);
 			
 						GUI.matrix = matrixBefore;
@@ -91,14 +90,14 @@ public class minimapCamera : MonoBehaviour {
 		
 		// mapcount from gamePlay selects the enemy; rotatingCube must hold at least 15 entries.
 		// The angle is offset by 180 for the arrow texture.
-		float angleUpDownArrow = rotatingCube[gamePlay.mapcount].transform.eulerAngles.y - 180 ;
+		float enemyAngle = rotatingCube[gamePlay.mapcount].transform.eulerAngles.y - 180 ;
 		Vector3 enemyPos= GetComponent<Camera>().WorldToViewportPoint(rotatingCube[gamePlay.mapcount].transform.position);
 		Matrix4x4 matrixBefore2 = GUI.matrix;
 		Vector2 pivotPoint1;
 			pivotPoint1.x = Screen.width * (minimap.rect.x + enemyPos.x * minimap.rect.width);
 			pivotPoint1.y = Screen.height * (1 -     (minimap.rect.y + enemyPos.y * minimap.rect.height));
 			
-			GUIUtility.RotateAroundPivot(angleUpDownArrow,pivotPoint1);
+			GUIUtility.RotateAroundPivot(enemyAngle,pivotPoint1);
 				
 		
 		GUI.DrawTexture(new Rect( Screen.width * (minimap.rect.x + enemyPos.x * minimap.rect.width)-12.5f ,
