@@ -21,7 +21,7 @@ public class move : MonoBehaviour {
 	public static bool reach;
 	public GameObject joystick;
 	float dist;
-	int range;
+	int goalIndex;
 	// Use this for initialization
 	void Start () {
 		Catch = false;
@@ -81,21 +81,21 @@ public class move : MonoBehaviour {
 	// reset and the loop returns to goal 0.
 	if(reach == true)
 	{
-		range=range+1;
+		goalIndex=goalIndex+1;
 		
-		if(range==goal.Length)
+		if(goalIndex==goal.Length)
 		{
 			destinationAct();
 			goal[0].gameObject.SetActive(true);
-			range=0;
-			agent.destination = goal[range].position;
+			goalIndex=0;
+			agent.destination = goal[goalIndex].position;
 			
 		}
 		else
 		{
-		goal[range].gameObject.SetActive(true);
+		goal[goalIndex].gameObject.SetActive(true);
 				
-		agent.destination = goal[range].position;
+		agent.destination = goal[goalIndex].position;
 		}
 		reach = false;
 		
