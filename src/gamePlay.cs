@@ -71,7 +71,7 @@ public class gamePlay : MonoBehaviour {
 	
 	public static float dist;
 	
-	int inform;
+	int okCount;
 	
 	// Use this for initialization
 	void Start () {
@@ -249,7 +249,7 @@ public class gamePlay : MonoBehaviour {
 			{
 				// The info panel reopens after the first arrest only while ok has been pressed
 				// fewer than 2 times.
-				if(inform < 2)
+				if(okCount < 2)
 				{
 					info.SetActive(true);
 				}
@@ -274,7 +274,7 @@ public class gamePlay : MonoBehaviour {
 				if(count==1)
 				{
 				
-					if(inform < 2)
+					if(okCount < 2)
 					{
 						info.SetActive(true);
 					}
@@ -326,7 +326,7 @@ public class gamePlay : MonoBehaviour {
 				}
 				if(count==1)
 				{
-				if(inform < 2)
+				if(okCount < 2)
 				{
 					info.SetActive(true);
 				}
@@ -349,7 +349,7 @@ public class gamePlay : MonoBehaviour {
 				}
 				if(count==1)
 				{
-				if(inform < 2)
+				if(okCount < 2)
 				{
 					info.SetActive(true);
 				}
@@ -372,7 +372,7 @@ public class gamePlay : MonoBehaviour {
 				}
 				if(count==1)
 				{
-				if(inform < 2)
+				if(okCount < 2)
 				{
 					info.SetActive(true);
 				}
@@ -497,7 +497,7 @@ public class gamePlay : MonoBehaviour {
 	{
 		info.SetActive(false);
 		joystick.SetActive(true);
-		inform++;
+		okCount++;
 	}
 	
 	public void changepolice()
